@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
+using LanraraAR;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -335,7 +336,7 @@ public class LanraraManager : MonoBehaviour
     public static void InitialiseSDK()
     {
         // This manual entry point does nothing once Start has set isAutoInit. On WebGL, Start
-        // always sets it.
+        // sets it when auto init is on.
         if (isAutoInit) return;
         InitSDK();
     }
@@ -497,13 +498,12 @@ public class LanraraManager : MonoBehaviour
         if (Application.platform.ToString() == "WebGLPlayer")
         {
             /*Set to auto initialize*/
-            isAutoInit = true;
-            InitSDK();
             if (customData._isAutoInit)
             {
                 isAutoInit = true;
                 InitSDK();
             }
+            SetTrackingAnimation(_trackingAnimURL);
             if (selectedTracking == "Marker Tracking")
             {
                 SDKSetup();

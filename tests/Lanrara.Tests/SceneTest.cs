@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test runs in a fresh copy of the project's Assets/, so the shipped files stay as
+/// they are, with the page's record cleared.</summary>
+public abstract class SceneTest : IDisposable
+{
+    readonly string home = Directory.GetCurrentDirectory();
+    protected readonly string Root = Path.Combine(Path.GetTempPath(), "lanrara-" + Guid.NewGuid().ToString("N"));
+
+    protected SceneTest()
+    {
+        var source = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(source, "Assets"))) source = Path.GetDirectoryName(source);
+        Copy(Path.Combine(source, "Assets"), Path.Combine(Root, "Assets"));
+        Directory.SetCurrentDirectory(Root);
+        Page.Clear();
+    }
+
+    static void Copy(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+        foreach (var dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+    }
+
+    /// <summary>Sets fields of the copy's CustomData.json, e.g. ("_isTapAndPlace", "true").</summary>
+    protected void Custom(string field, string value)
+    {
+        var path = Path.Combine(Root, "Assets/webarSDK/Resources/Data/CustomData.json");
+        var lines = File.ReadAllLines(path).Select(l => l.Contains("\"" + field + "\"") ? "  \"" + field + "\": " + value + (l.TrimEnd().EndsWith(",") ? "," : "") : l);
+        File.WriteAllLines(path, lines);
+    }
+
+    /// <summary>How many times the page was told this call, e.g. "InitSDK()".</summary>
+    protected static int Told(string call) => Page.Calls.Split('\n').Count(l => l == call);
+
+    public void Dispose()
+    {
+        Directory.SetCurrentDirectory(home);
+        Directory.Delete(Root, true);
+    }
+}
