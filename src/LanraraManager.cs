@@ -285,10 +285,9 @@ public class LanraraManager : MonoBehaviour
     /// <returns>A String containing the same Reference Id Associated with the detected marker.</returns>
     internal static string SendLostMarker()
     {
-        // The lost ID is also gated on TRACKED. DisableMarkerObject moves the state back to
-        // TRACKING when it sets the lost ID, so after a loss without peel-away this returns an
-        // empty string until the next detection.
-        if (_TrackingStatus == _trackingStatus.TRACKED)
+        // The lost ID is gated on TRACKING, the state DisableMarkerObject leaves when it sets the
+        // lost ID, so a detection hides it again.
+        if (_TrackingStatus == _trackingStatus.TRACKING)
         {
             return _lostMarkerID;
         }
@@ -725,21 +724,19 @@ public class LanraraManager : MonoBehaviour
                     rotYValue = cameraObject.transform.eulerAngles.y;
 
                     }
-                    // The placed model is turned by the negated child yaw when the camera is
-                    // static, and by the camera yaw otherwise. It is also moved to the cursor, but
-                    // only when the yaw is not zero; at exactly zero the child keeps its previous
-                    // position.
+                    // The placed model is moved to the cursor, and turned by the negated child yaw
+                    // when the camera is static, and by the camera yaw otherwise, when the yaw is
+                    // not zero.
+                    stageChild.transform.position = cursorObject.transform.position;
                     if (rotYValue != 0)
                     {
                         if (isStaticCamera)
                         {
-                            stageChild.transform.position = cursorObject.transform.position;
                             stageChild.transform.Rotate(stageChild.transform.rotation.x, -rotYValue, stageChild.transform.rotation.z);
 
                         }
                         else
                         {
-                            stageChild.transform.position = cursorObject.transform.position;
                             stageChild.transform.Rotate(stageChild.transform.rotation.x, rotYValue, stageChild.transform.rotation.z);
                         }
                     }
@@ -1032,6 +1029,9 @@ public class LanraraManager : MonoBehaviour
 
     private void ApplyCursorScale(string scale)
     {
+        // The scale is the length of each of the matrix's first three columns.
+        MatrixCal mc = JsonUtility.FromJson<MatrixCal>(scale);
+        cursorObject.transform.localScale = new Vector3(new Vector3(mc.m00, mc.m10, mc.m20).magnitude, new Vector3(mc.m01, mc.m11, mc.m21).magnitude, new Vector3(mc.m02, mc.m12, mc.m22).magnitude);
     }
     
     private float DegToRadian (float deg)
@@ -1112,6 +1112,7 @@ public class LanraraManager : MonoBehaviour
 
     private void HideARObject()
     {
+        stageObject.SetActive(false);
     }
 
     private void ApplyAxisTransform(AxisItem axisItem)
@@ -1165,15 +1166,15 @@ public class LanraraManager : MonoBehaviour
             {
                 case "X":
                     GameObject xAxis = GameObject.Find(axisItem.objectName);
-                    xAxis.transform.localScale = new Vector3(float.Parse(axisItem.axisValue), xAxis.transform.rotation.y, xAxis.transform.rotation.z);
+                    xAxis.transform.localScale = new Vector3(float.Parse(axisItem.axisValue), xAxis.transform.localScale.y, xAxis.transform.localScale.z);
                     break;
                 case "Y":
                     GameObject yAxis = GameObject.Find(axisItem.objectName);
-                    yAxis.transform.localScale = new Vector3(yAxis.transform.rotation.x, float.Parse(axisItem.axisValue), yAxis.transform.rotation.z);
+                    yAxis.transform.localScale = new Vector3(yAxis.transform.localScale.x, float.Parse(axisItem.axisValue), yAxis.transform.localScale.z);
                     break;
                 case "Z":
                     GameObject zAxis = GameObject.Find(axisItem.objectName);
-                    zAxis.transform.localScale = new Vector3(zAxis.transform.rotation.x, zAxis.transform.rotation.y, float.Parse(axisItem.axisValue));
+                    zAxis.transform.localScale = new Vector3(zAxis.transform.localScale.x, zAxis.transform.localScale.y, float.Parse(axisItem.axisValue));
                     break;
                 default:
                     Debug.Log(axisItem.operationName + "Out of range !!");
@@ -1379,6 +1380,8 @@ public class LanraraManager : MonoBehaviour
 
     private void SendRotationQuaternionCommand(string stringToParse)
     {
+        TransformRotationQuaternion ti = JsonUtility.FromJson<TransformRotationQuaternion>(stringToParse);
+        ApplyQuaternion(ti);
     }
 
     private void SendObjectEnableCommand(string stringToParse)

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -189,6 +190,7 @@ namespace UnityEngine
         internal static void Enable(MonoBehaviour b)
         {
             if (!b.gameObject.activeInHierarchy) return;
+            Remember(b.GetType().Assembly);
             if (!b.awake) { b.awake = true; b.Call("Awake"); }
             if (b.enabled) b.Call("OnEnable");
         }
@@ -223,18 +225,27 @@ namespace UnityEngine
             Input.touches = new Touch[0];
         }
 
+        static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
+        static readonly HashSet<Assembly> scriptAssemblies = new HashSet<Assembly>();
+
+        /// <summary>Notes the static state of a scripts' assembly as it is before any script runs.</summary>
+        static void Remember(Assembly scripts)
+        {
+            if (!scriptAssemblies.Add(scripts)) return;
+            foreach (var type in scripts.GetTypes().Where(t => !t.ContainsGenericParameters))
+            {
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                    initialStatics[field] = field.GetValue(null);
+            }
+        }
+
         /// <summary>host: destroys every object and sets the scripts' static state back to its
         /// start, as entering play mode with a domain reload does.</summary>
         public static void ResetScene()
         {
-            var scripts = GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Select(b => b.GetType().Assembly).Distinct().ToArray();
             foreach (var go in GameObject.scene.Where(g => g.transform.parent == null).ToArray()) Destroy(go);
-            foreach (var type in scripts.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
-            {
-                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-                type.TypeInitializer?.Invoke(null, null);
-            }
+            foreach (var field in initialStatics) field.Key.SetValue(null, field.Value);
             Input.touches = new Touch[0];
             EventSystems.EventSystem.pointersOverUI.Clear();
             Time.time = 0;

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine.Events;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,6 +36,15 @@ public abstract class SceneTest : IDisposable
         var path = Path.Combine(Root, "Assets/webarSDK/Resources/Data/CustomData.json");
         var lines = File.ReadAllLines(path).Select(l => l.Contains("\"" + field + "\"") ? "  \"" + field + "\": " + value + (l.TrimEnd().EndsWith(",") ? "," : "") : l);
         File.WriteAllLines(path, lines);
+    }
+
+    /// <summary>The names of WEBARSDK's events as they fire from now on.</summary>
+    protected static List<string> Events(Scene scene)
+    {
+        var fired = new List<string>();
+        foreach (var field in typeof(LanraraAR.WEBARSDK).GetFields().Where(f => f.FieldType == typeof(UnityEvent)))
+            ((UnityEvent)field.GetValue(scene.Sdk)).AddListener(() => fired.Add(field.Name));
+        return fired;
     }
 
     /// <summary>How many times the page was told this call, e.g. "InitSDK()".</summary>
