@@ -42,8 +42,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         protected virtual Vector2 Size => new Vector2(0, 0);
 
         /// <summary>The world box around the collider's rectangle, placed through its transform.</summary>
@@ -53,7 +51,7 @@ namespace UnityEngine
             {
                 float hx = Size.x / 2, hy = Size.y / 2;
                 var corners = new[] { new Vector3(-hx, -hy, 0), new Vector3(hx, -hy, 0), new Vector3(-hx, hy, 0), new Vector3(hx, hy, 0) }
-                    .Select(c => transform.TransformPoint(c + new Vector3(offset.x, offset.y, 0))).ToArray();
+                    .Select(c => transform.TransformPoint(c)).ToArray();
                 var min = new Vector3(corners.Min(c => c.x), corners.Min(c => c.y), corners.Min(c => c.z));
                 var max = new Vector3(corners.Max(c => c.x), corners.Max(c => c.y), corners.Max(c => c.z));
                 return new Bounds((min + max) * 0.5f, max - min);
@@ -83,11 +81,9 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            new Sprite { texture = texture, rect = rect };
     }
 
     public class Texture2D : Object

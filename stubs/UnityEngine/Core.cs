@@ -36,14 +36,14 @@ namespace UnityEngine
             if (!ReferenceEquals(obj, null)) obj.destroyed = true;
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        /// <summary>A copy in the scene, with the original's components and children.</summary>
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var go = original as GameObject ?? (original as Component).gameObject;
-            var copy = go.Copy(null);
+            var copy = original.Copy(null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.ForEachBehaviour(b => MonoBehaviour.Enable(b));
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return copy;
         }
     }
 
@@ -74,7 +74,6 @@ namespace UnityEngine
         public static GameObject Find(string name) => scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -150,7 +149,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -217,7 +215,6 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.deltaTime = 1f / 60f;
-            Time.time += Time.deltaTime;
             var live = GameObject.scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
             foreach (var b in live.Where(b => b.enabled && b.gameObject.activeInHierarchy && !b.started)) { b.started = true; b.Call("Start"); }
             foreach (var b in live.Where(b => b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)) b.Call("Update");
@@ -248,7 +245,6 @@ namespace UnityEngine
             foreach (var field in initialStatics) field.Key.SetValue(null, field.Value);
             Input.touches = new Touch[0];
             EventSystems.EventSystem.pointersOverUI.Clear();
-            Time.time = 0;
         }
     }
 
@@ -261,7 +257,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get => local; set => local = Quaternion.Normalize(value); }
-        public int childCount => children.Count;
 
         public Vector3 position
         {

@@ -201,10 +201,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point;
-    }
+    public struct RaycastHit { }
 
     public struct Bounds
     {

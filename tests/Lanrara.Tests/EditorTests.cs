@@ -103,12 +103,7 @@ public class EditorTests : SceneTest
     public void FetchMarkerDataLogsTheGatewayErrorWithoutThrowing()
     {
         var scene = Scene.Build("editor");
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try { scene.Lanrara.FetchMarkerData("example.com", ""); }
-        finally { Console.SetOut(console); }
-        Assert.StartsWith("Error to fetch the marker data: ConnectionError", log.ToString());
+        Assert.StartsWith("Error to fetch the marker data: ConnectionError", Logged(() => scene.Lanrara.FetchMarkerData("example.com", "")));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class MarkerTests : SceneTest
         scene.Run("GetMatrixCommend {" + turn + ",\"transformObject\":\"webarCamera\"}");
         Assert.Equal(270, scene.Camera.transform.eulerAngles.y, 2);
 
-        scene.Run("SendMarkerTransfromCommand {\"operationName\":\"Rotation\",\"valueX\":\"9\",\"valueY\":\"9\",\"valueZ\":\"9\"}");
+        Assert.Contains("RotationOut of range !!", Logged(() => scene.Run("SendMarkerTransfromCommand {\"operationName\":\"Rotation\",\"valueX\":\"9\",\"valueY\":\"9\",\"valueZ\":\"9\"}")));
         Assert.Equal(270, marker.eulerAngles.y, 2);
         Assert.Equal(new Vector3(1, 2, 3), marker.position);
     }

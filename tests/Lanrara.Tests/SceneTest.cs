@@ -47,6 +47,17 @@ public abstract class SceneTest : IDisposable
         return fired;
     }
 
+    /// <summary>What the action logs.</summary>
+    protected static string Logged(Action action)
+    {
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     /// <summary>How many times the page was told this call, e.g. "InitSDK()".</summary>
     protected static int Told(string call) => Page.Calls.Split('\n').Count(l => l == call);
 
