@@ -32,7 +32,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) go.DestroyTree();
-            else if (obj is Component c) c.gameObject.Remove(c);
             if (!ReferenceEquals(obj, null)) obj.destroyed = true;
         }
 
@@ -92,12 +91,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal void Remove(Component c)
-        {
-            if (c is MonoBehaviour b) MonoBehaviour.Disable(b);
-            components.Remove(c);
-        }
-
         internal void DestroyTree()
         {
             foreach (var child in transform.children.ToArray()) child.gameObject.DestroyTree();
@@ -153,7 +146,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
-        internal virtual Component CloneTo(GameObject owner)
+        internal Component CloneTo(GameObject owner)
         {
             var c = (Component)MemberwiseClone();
             c.gameObject = owner;
