@@ -264,8 +264,8 @@ public class GestureController : MonoBehaviour
             {
                 float zoomMove = Vector2.Distance(firstTouch.position, secondTouch.position);
                 float zoomDifference = zoomMove - zoomStart;
-                // The pixel change in finger spacing times finalZoomSpped is added equally to each
-                // axis. For example, 100 px wider at 0.01 adds 1.
+                // The pixel change in finger spacing since the last frame times finalZoomSpped is
+                // added equally to each axis. For example, 100 px wider at 0.01 adds 1.
                 Vector3 targetScale = gestureObject.transform.localScale + Vector3.one * zoomDifference * finalZoomSpped;
                 // Clamping each axis separately can make a non-uniform scale uniform once a limit
                 // is reached.
@@ -273,6 +273,7 @@ public class GestureController : MonoBehaviour
                 targetScale.y = Mathf.Clamp(targetScale.y, minZoom, maxZoom);
                 targetScale.z = Mathf.Clamp(targetScale.z, minZoom, maxZoom);
                 gestureObject.transform.localScale = targetScale;
+                zoomStart = zoomMove;
             }
         }
     }

@@ -415,8 +415,8 @@ public class LanraraManager : MonoBehaviour
     internal static void TakeScreenshot(bool returnBUffer)
     {
         // This only sets a flag. Update starts the capture coroutine on its next frame, so a
-        // static caller needs no MonoBehaviour instance. Update returns early on desktop browsers,
-        // so the request waits until a mobile frame runs.
+        // static caller needs no MonoBehaviour instance. Update returns early outside a WebGL
+        // player, so in the editor the request waits.
         takeSnap = true;
         takeSnapReturnBuffer = returnBUffer;
     }
@@ -620,9 +620,9 @@ public class LanraraManager : MonoBehaviour
    
     private void Update()
     {
-        // Everything below runs only in mobile browsers. That includes the ResetAR restart timer,
-        // pending screenshots and the tap-and-place cursor, none of which advance on desktop.
-        if(IsMobileBrowser() == false) return;
+        // Everything below runs only in a WebGL player, where the page's functions exist. The
+        // tap-and-place cursor also needs a mobile browser, where surface tracking is set up.
+        if(Application.platform.ToString() != "WebGLPlayer") return;
         // startTime is static and counts seconds since it was last zeroed. ResetAR zeroes it and
         // sets timerStart, so tracking restarts after waitFor (0.5 s) of frames. Example: at 60
         // fps that is about 30 frames.
@@ -642,7 +642,7 @@ public class LanraraManager : MonoBehaviour
             takeSnap = false;
             
         }
-        if (customData._isTapAndPlace && selectedTracking == "Surface Tracking" && Application.platform.ToString() == "WebGLPlayer")
+        if (customData._isTapAndPlace && selectedTracking == "Surface Tracking" && Application.platform.ToString() == "WebGLPlayer" && IsMobileBrowser())
         {
             ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0.0f));
             // activeSelf is read before the null test, so a destroyed cursor throws here rather
@@ -1145,15 +1145,15 @@ public class LanraraManager : MonoBehaviour
             {
                 case "X":
                     GameObject xAxis = GameObject.Find(axisItem.objectName);
-                    xAxis.transform.Rotate(float.Parse(axisItem.axisValue), xAxis.transform.rotation.y, xAxis.transform.rotation.z);
+                    xAxis.transform.Rotate(float.Parse(axisItem.axisValue), 0, 0);
                     break;
                 case "Y":
                     GameObject yAxis = GameObject.Find(axisItem.objectName);
-                    yAxis.transform.Rotate(yAxis.transform.rotation.x, float.Parse(axisItem.axisValue), yAxis.transform.rotation.z);
+                    yAxis.transform.Rotate(0, float.Parse(axisItem.axisValue), 0);
                     break;
                 case "Z":
                     GameObject zAxis = GameObject.Find(axisItem.objectName);
-                    zAxis.transform.Rotate(zAxis.transform.rotation.x, zAxis.transform.rotation.y, float.Parse(axisItem.axisValue));
+                    zAxis.transform.Rotate(0, 0, float.Parse(axisItem.axisValue));
                     break;
                 default:
                     Debug.Log(axisItem.operationName + "Out of range !!");
@@ -1752,7 +1752,7 @@ public class LanraraManager : MonoBehaviour
            try
            {
                /// Request using POST method 
-               string url = "http://gateway.webar.example/refresh";
+               string url = "https://gateway.webar.example/refresh";
                // This is a POST with an empty body. The license key goes in the Authorization
                // header and the domain in the Origin header.
                UnityWebRequest req = UnityWebRequest.Post(url, string.Empty);
@@ -1804,6 +1804,7 @@ public class LanraraManager : MonoBehaviour
                AddMarkMetaData(lastPart);
             }
         }
+          req.Dispose();
        }
 
 
@@ -1831,6 +1832,7 @@ public class LanraraManager : MonoBehaviour
         }else{
             Debug.Log(www.error);
         }
+        www.Dispose();
     }
 
     ///<summary>This will Read the Data for LoadingScreen from Json and Set loading-progress-type & show-guide-animation-url</summary>

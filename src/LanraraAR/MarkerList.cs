@@ -31,8 +31,7 @@ namespace LanraraAR
         {
             foreach (Markers items in markerElements)
             {
-                // Throws if an entry's markerID is null.
-                if ((items.markerID.Equals(markId)))
+                if ((items.markerID == markId))
                 {
                     return items.markerObject;
                 }
@@ -45,7 +44,7 @@ namespace LanraraAR
 
             foreach(Markers items in markerElements)
             {
-                if (items.markerObject.Equals(obj))
+                if (items.markerObject == obj)
                 {
                     return items.markerID;
                 }
@@ -72,7 +71,7 @@ namespace LanraraAR
                  var obj = markerElements[i];
                 // Skips entries with no object or with an id shorter than 36 characters, so
                 // partial ids never trigger a file lookup.
-                if (obj.markerObject.Equals(null) || obj.markerID.Equals("") || obj.markerID.Length < 36)
+                if (obj.markerObject == null || string.IsNullOrEmpty(obj.markerID) || obj.markerID.Length < 36)
                     {
                         continue;
                     }

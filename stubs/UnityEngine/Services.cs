@@ -198,7 +198,7 @@ namespace UnityEngine.Networking
     public class DownloadHandlerBuffer : DownloadHandler { }
 
     /// <summary>A web request through HttpClient, completed when it is sent.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -251,6 +251,9 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation();
         }
+
+        /// <summary>The response is read whole when sent, so nothing is held to release.</summary>
+        public void Dispose() { }
     }
 }
 

@@ -170,5 +170,11 @@ public class EditorTests : SceneTest
         Application.platform = RuntimePlatform.LinuxEditor;
         scene.Markers.checkUpdate(0);
         Assert.Null(renderer.sprite);
+
+        // An entry as yet without its object and id is passed over.
+        scene.Markers.markerElements.Insert(0, new Markers());
+        Assert.Same(scene.MarkerObjects[1], scene.Markers.GetItem("short-id"));
+        Assert.Equal(Id1, scene.Markers.GetMarkerID(scene.MarkerObjects[0]));
+        scene.Markers.checkUpdate(0);
     }
 }

@@ -58,6 +58,8 @@ public class GestureTests : SceneTest
         scene.Run("touch began 100 300 began 200 300");
         scene.Run("touch moved 90 300 moved 210 300");
         Assert.Equal(1.2f, model.localScale.x, 3);
+        scene.Run("touch moved 85 300 moved 215 300");
+        Assert.Equal(1.3f, model.localScale.x, 3);
         scene.Run("touch moved 0 300 moved 360 300");
         Assert.Equal(new Vector3(2, 2, 2), model.localScale);
         scene.Run("touch moved 150 300 moved 150 300");
@@ -90,8 +92,7 @@ public class GestureTests : SceneTest
         scene.Gestures.ValueStored = false;
         scene.Gestures.StoreValues(other, 0);
         Assert.Same(other.transform.GetChild(0).gameObject, scene.Gestures.gestureObject);
-        scene.Run("touch began 100 300 began 200 300");
-        scene.Run("touch moved 0 300 moved 360 300");
+        scene.Run("touch began 150 300 began 160 300");
         scene.Run("touch moved 0 300 moved 360 300");
         Assert.Equal(new Vector3(6, 6, 6), other.transform.GetChild(0).localScale);
     }

@@ -46,7 +46,9 @@ public class StartupTests : SceneTest
     [Fact]
     public void SurfaceTrackingIsNotSetUpOnADesktopBrowser()
     {
+        Custom("_isTapAndPlace", "true");
         var scene = Scene.Build("surface", "desktop");
+        Assert.Equal("", Logged(MonoBehaviour.RunFrame));
         Assert.Equal(1, Told("InitSDK()"));
         Assert.Equal(0, Told("StartTracking()"));
         Assert.True(scene.Stage.activeSelf);

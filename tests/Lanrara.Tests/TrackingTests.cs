@@ -87,14 +87,21 @@ public class TrackingTests : SceneTest
     }
 
     [Fact]
-    public void OnADesktopBrowserNoFrameTakesTheScreenshotOrRestartsTracking()
+    public void OnADesktopBrowserFramesTakeTheScreenshotAndRestartTrackingAndInTheEditorNone()
     {
         var scene = Scene.Build("marker", "id-1", "desktop");
         Page.Clear();
         WEBARSDK.TakeScreenshot(true);
         WEBARSDK.ResetTracking();
         scene.Run("frames 40");
-        Assert.DoesNotContain(Page.Calls.Split('\n'), l => l.StartsWith("TakeScreenshot(") || l == "StartTracking()");
+        Assert.Contains(Page.Calls.Split('\n'), l => l.StartsWith("TakeScreenshot("));
+        Assert.Equal("TRACKING", WEBARSDK.GetTrackingStatus());
+
+        Scene.Build("editor");
+        Page.Clear();
+        WEBARSDK.TakeScreenshot(true);
+        MonoBehaviour.RunFrame();
+        Assert.Equal("", Page.Calls);
     }
 
     [Fact]
