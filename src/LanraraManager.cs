@@ -642,7 +642,7 @@ public class LanraraManager : MonoBehaviour
             takeSnap = false;
             
         }
-        if (customData._isTapAndPlace && selectedTracking == "Surface Tracking" && Application.platform.ToString() == "WebGLPlayer" && IsMobileBrowser())
+        if (customData._isTapAndPlace && selectedTracking == "Surface Tracking" && IsMobileBrowser())
         {
             ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0.0f));
             // activeSelf is read before the null test, so a destroyed cursor throws here rather
