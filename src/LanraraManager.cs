@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using LanraraAR;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.UI;
 
 
 public class LanraraManager : MonoBehaviour

@@ -256,15 +256,3 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 }
-
-namespace UnityEngine.UI
-{
-    /// <summary>src/ names this namespace only; the UI module is not rebuilt.</summary>
-    internal static class Module { }
-}
-
-namespace UnityEditor
-{
-    /// <summary>src/ names this namespace only; the editor is not rebuilt.</summary>
-    internal static class Module { }
-}
