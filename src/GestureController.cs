@@ -29,7 +29,7 @@ public class GestureController : MonoBehaviour
     public bool isAutoScale;
 
 
-    private float finalZoomSpped;
+    private float finalZoomSpeed;
     private float finalZoomLimit;
 
     public bool IsRotate
@@ -170,7 +170,7 @@ public class GestureController : MonoBehaviour
         initialScale = gestureObject.transform.localScale;
         // Scales the speed down so it applies per pixel of pinch distance. For example, a
         // zoomSpeed of 1 adds 0.01 scale per pixel.
-        finalZoomSpped = zoomSpeed * 0.01f;
+        finalZoomSpeed = zoomSpeed * 0.01f;
         finalZoomLimit = ZoomLimitMax;
         // Limits come from the x scale alone and are applied to all three axes. For example, an
         // initial x of 2 with limits 0.5 and 2 gives a range of 1 to 4.
@@ -264,9 +264,9 @@ public class GestureController : MonoBehaviour
             {
                 float zoomMove = Vector2.Distance(firstTouch.position, secondTouch.position);
                 float zoomDifference = zoomMove - zoomStart;
-                // The pixel change in finger spacing since the last frame times finalZoomSpped is
+                // The pixel change in finger spacing since the last frame times finalZoomSpeed is
                 // added equally to each axis. For example, 100 px wider at 0.01 adds 1.
-                Vector3 targetScale = gestureObject.transform.localScale + Vector3.one * zoomDifference * finalZoomSpped;
+                Vector3 targetScale = gestureObject.transform.localScale + Vector3.one * zoomDifference * finalZoomSpeed;
                 // Clamping each axis separately can make a non-uniform scale uniform once a limit
                 // is reached.
                 targetScale.x = Mathf.Clamp(targetScale.x, minZoom, maxZoom);

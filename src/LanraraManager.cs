@@ -29,7 +29,7 @@ public class LanraraManager : MonoBehaviour
     private static bool isAutoInit;
     private float rotYValue;
     private static float scaleValue;
-    private Vector3 gyroVectore;
+    private Vector3 cursorPosition;
     private SpriteRenderer cursorRenderer;
     private RaycastHit hit;
     private Ray ray;
@@ -411,16 +411,16 @@ public class LanraraManager : MonoBehaviour
         // multiplying by it.
         scaleValue = scale;
     }
-    internal static void TakeScreenshot(bool returnBUffer)
+    internal static void TakeScreenshot(bool returnBuffer)
     {
         // This only sets a flag. Update starts the capture coroutine on its next frame, so a
         // static caller needs no MonoBehaviour instance. Update returns early outside a WebGL
         // player, so in the editor the request waits.
         takeSnap = true;
-        takeSnapReturnBuffer = returnBUffer;
+        takeSnapReturnBuffer = returnBuffer;
     }
 
-    private IEnumerator TakePic(bool returnBUffer)
+    private IEnumerator TakePic(bool returnBuffer)
     {
         // Capturing before the end of the frame would read a partly rendered back buffer. Waiting
         // for WaitForEndOfFrame means the screenshot holds the finished frame, including UI.
@@ -435,7 +435,7 @@ public class LanraraManager : MonoBehaviour
         string finalString = appendString + base64String;
         // The data URL prefix is added here. The page therefore gets a ready-to-use image source,
         // and CallToSendSnapshot has to strip it off again to recover the raw base64.
-        TakeScreenshot(finalString, returnBUffer);
+        TakeScreenshot(finalString, returnBuffer);
         // CaptureScreenshotAsTexture allocates a new texture on every call. Destroying it here
         // keeps repeated screenshots from piling up textures in memory.
         Destroy(texture);
@@ -655,9 +655,9 @@ public class LanraraManager : MonoBehaviour
                     // depth of 1, otherwise the plane's own z. Example: at z = 0.2 the cursor sits
                     // 1 unit in front of the camera, at z = 3 it sits 3 units away.
                     if (planeObject.transform.position.z < 0.5)
-                        gyroVectore = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, 1));
+                        cursorPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, 1));
                     else
-                        gyroVectore = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, planeObject.transform.position.z));
+                        cursorPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, planeObject.transform.position.z));
 
                 }
                 else
@@ -665,13 +665,13 @@ public class LanraraManager : MonoBehaviour
                     // A moving camera places the cursor at the camera's distance from the origin.
                     // This works because the stage is centred at (0,0,0). Example: a camera at z =
                     // -2 gives a screen-centre point 2 units deep.
-                    gyroVectore = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, -cameraObject.transform.position.z)); //get camera's position ,sometine Z position is 0 so use camera propo to set
+                    cursorPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, -cameraObject.transform.position.z)); //get camera's position ,sometine Z position is 0 so use camera propo to set
                 }
                 // The cursor copies the stage rotation, which is tilted 90 degrees about x in
                 // tap-and-place, so the sprite lies flat on the surface.
                 cursorObject.transform.rotation = stageObject.transform.rotation;
 
-                cursorObject.transform.position = gyroVectore;
+                cursorObject.transform.position = cursorPosition;
                 var yrot = cameraObject.transform.eulerAngles.y;
                 Vector3 inverseRay = ray.direction;
                 // ray.direction is flipped when the camera yaw lies between 90 and 270 degrees, or
@@ -857,16 +857,16 @@ public class LanraraManager : MonoBehaviour
                 var newStageObject = stageObject;
                 // Only the fields are overwritten below. Quaternion is a struct, so the new value
                 // must be assigned back to the transform before it takes effect.
-                var quaterNion = newStageObject.transform.rotation;
+                var stageRotation = newStageObject.transform.rotation;
                 result.x = float.Parse(data.valueX);
                 result.y = float.Parse(data.valueY);
                 result.z = float.Parse(data.valueZ);
                 result.w = float.Parse(data.valueW);
-                quaterNion.x = result.x;
-                quaterNion.y = result.y;
-                quaterNion.z = result.z;
-                quaterNion.w = result.w;
-                newStageObject.transform.rotation = quaterNion;
+                stageRotation.x = result.x;
+                stageRotation.y = result.y;
+                stageRotation.z = result.z;
+                stageRotation.w = result.w;
+                newStageObject.transform.rotation = stageRotation;
                 // The quaternion from the page is applied, then tilted -90 degrees about x. This
                 // maps the page's frame onto this stage, which SDKSetup tilts +90 degrees for
                 // tap-and-place.
@@ -924,20 +924,20 @@ public class LanraraManager : MonoBehaviour
     {
         // The current rotation is read first, but all four components are overwritten below. The
         // read only picks which transform the result is meant for.
-        Quaternion quaterNionMarker = new Quaternion();
+        Quaternion newRotation = new Quaternion();
         if (selectedTracking == "Marker Tracking")
         {
             if (data.transformObject != "webarCamera")
-                quaterNionMarker = markerTrackedObject.transform.rotation;
+                newRotation = markerTrackedObject.transform.rotation;
             else
-                quaterNionMarker = cameraObject.transform.rotation;
+                newRotation = cameraObject.transform.rotation;
         }
         else if (selectedTracking == "Surface Tracking")
         {
             if (data.transformObject != "webarCamera")
-                quaterNionMarker = stageObject.transform.rotation;
+                newRotation = stageObject.transform.rotation;
             else
-                quaterNionMarker = cameraObject.transform.rotation;
+                newRotation = cameraObject.transform.rotation;
         }
 
         // Only the rotation part of this matrix is used. The translation cells m03, m13 and m23
@@ -967,23 +967,23 @@ public class LanraraManager : MonoBehaviour
         markerResult.y = -matrix.rotation.y;
         markerResult.z = matrix.rotation.z;
         markerResult.w = matrix.rotation.w;
-        quaterNionMarker.x = markerResult.x;
-        quaterNionMarker.y = markerResult.y;
-        quaterNionMarker.z = markerResult.z;
-        quaterNionMarker.w = markerResult.w;
+        newRotation.x = markerResult.x;
+        newRotation.y = markerResult.y;
+        newRotation.z = markerResult.z;
+        newRotation.w = markerResult.w;
         if (selectedTracking == "Marker Tracking")
         {
             if (data.transformObject != "webarCamera")
-            markerTrackedObject.transform.rotation = quaterNionMarker;
+            markerTrackedObject.transform.rotation = newRotation;
             else
-            cameraObject.transform.rotation = quaterNionMarker; 
+            cameraObject.transform.rotation = newRotation; 
         }
         else if (selectedTracking == "Surface Tracking")
         {
             var currentRot = cameraObject.transform.rotation;
             if (data.transformObject != "webarCamera")
             {
-                stageObject.transform.rotation = quaterNionMarker;
+                stageObject.transform.rotation = newRotation;
 
                 // Outside tap-and-place, the child's yaw at the first pose is captured once. It is
                 // then cancelled a single time and cleared, so later poses do not keep adding the
@@ -1006,8 +1006,8 @@ public class LanraraManager : MonoBehaviour
             }
             else
             {
-                cameraObject.transform.rotation = quaterNionMarker;
-                Debug.Log("............ApplyMarkerRotation " + quaterNionMarker);
+                cameraObject.transform.rotation = newRotation;
+                Debug.Log("............ApplyMarkerRotation " + newRotation);
                 if (!objEnabled && !customData._isTapAndPlace)
                 {
                     // The z Euler angle is stored in rotYValue here. The Rotate below passes 0 for
@@ -1208,31 +1208,31 @@ public class LanraraManager : MonoBehaviour
         markerList = this.gameObject.GetComponent<MarkerList>();
         for (int iteration = 0; iteration < markerList.markerElements.Count; iteration++)
         {
-            Markers OrgMarkElement = markerList.markerElements[iteration];
+            Markers markerElement = markerList.markerElements[iteration];
             // markerTrackedObject still holds the previous marker here. This compares it with the
             // newly detected one, so every marker object is hidden whenever the detected marker
             // changes.
             if (markerTrackedObject != markerList.GetItem(markID))
             {
-                OrgMarkElement.markerObject.SetActive(false);
+                markerElement.markerObject.SetActive(false);
             }
         }
 
         for (int iteration = 0; iteration < markerList.markerElements.Count; iteration++)
         {
-            Markers OrgMarkElement = markerList.markerElements[iteration];
-            OrgMarkElement.markerObject.transform.position = new Vector3(0, 0, 0);
-            OrgMarkElement.markerObject.transform.localScale = new Vector3(1, 1, 1);
+            Markers markerElement = markerList.markerElements[iteration];
+            markerElement.markerObject.transform.position = new Vector3(0, 0, 0);
+            markerElement.markerObject.transform.localScale = new Vector3(1, 1, 1);
             if (markerTrackedObject != markerList.GetItem(markID))
             {
-                OrgMarkElement.markerObject.SetActive(false);
+                markerElement.markerObject.SetActive(false);
                 GestureController.instance.ValueStored=false;
                 peelAwayStarted = false;
             }
-            if (OrgMarkElement.markerObject == markerList.GetItem(markID))
+            if (markerElement.markerObject == markerList.GetItem(markID))
             {
-                OrgMarkElement.markerObject.SetActive(true);
-                markerTrackedObject = OrgMarkElement.markerObject;
+                markerElement.markerObject.SetActive(true);
+                markerTrackedObject = markerElement.markerObject;
 
                 GestureController.instance.StoreValues(markerTrackedObject,0);
                 // The loop stops at the matching marker. Markers after it keep their position and
@@ -1331,8 +1331,8 @@ public class LanraraManager : MonoBehaviour
         // The lerp factor is 9 × deltaTime. Example: at 60 fps that is 0.15, so each call covers
         // 15 percent of the remaining distance.
         float speed = 9 * Time.deltaTime;
-        var lerpPostion = Vector3.Lerp(currentPosition, Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, -cameraObject.transform.position.z)), speed);
-        markerTrackedObject.transform.position = lerpPostion;
+        var lerpPosition = Vector3.Lerp(currentPosition, Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, -cameraObject.transform.position.z)), speed);
+        markerTrackedObject.transform.position = lerpPosition;
         cameraObject.transform.rotation = new Quaternion(0, 0, 0, 0);
     }
 
@@ -1355,7 +1355,7 @@ public class LanraraManager : MonoBehaviour
 
     private void SendObjectStatusCommand(string stringToParse)
     {
-       ObjectStatusItem ok = JsonUtility.FromJson<ObjectStatusItem>(stringToParse);
+       ObjectStatusItem statusItem = JsonUtility.FromJson<ObjectStatusItem>(stringToParse);
        // The status payload is parsed before the state check, so malformed JSON throws even when
        // state "3" would hide the object. trackingState must have been set through
        // UpdateTrackingState before the first status arrives, or Equals is called on null.
@@ -1365,7 +1365,7 @@ public class LanraraManager : MonoBehaviour
             }
             else
             {
-                ApplyObjectStatus(ok);
+                ApplyObjectStatus(statusItem);
             }
         
         
@@ -1373,14 +1373,14 @@ public class LanraraManager : MonoBehaviour
 
     private void SendAxisTransfromCommand(string stringToParse)
     {
-        AxisItem ti = JsonUtility.FromJson<AxisItem>(stringToParse);
-        ApplyAxisTransform(ti);
+        AxisItem axisItem = JsonUtility.FromJson<AxisItem>(stringToParse);
+        ApplyAxisTransform(axisItem);
     }
 
     private void SendRotationQuaternionCommand(string stringToParse)
     {
-        TransformRotationQuaternion ti = JsonUtility.FromJson<TransformRotationQuaternion>(stringToParse);
-        ApplyQuaternion(ti);
+        TransformRotationQuaternion quaternionItem = JsonUtility.FromJson<TransformRotationQuaternion>(stringToParse);
+        ApplyQuaternion(quaternionItem);
     }
 
     private void SendObjectEnableCommand(string stringToParse)
@@ -1572,17 +1572,17 @@ public class LanraraManager : MonoBehaviour
     private void SetARObjectScale()
     {
         Vector3 objVector = stageObject.transform.localScale;
-        double scaleava;
+        double childScale;
         // Averages the three stage scale axes with weight 0.3333 each. The child scale is then the
         // inverse of that average times half the camera or stage distance. Example: a stage scale
         // of (1,1,1) at z = -4 gives 0.9999 and a child scale of about 2.0. An average of 0
         // divides by zero and gives infinity.
         var scaleavg = objVector.x * 0.3333 + objVector.y * 0.3333 + objVector.z * 0.3333;
         if (isStaticCamera)
-             scaleava = (1 / scaleavg) * (Math.Abs(stageObject.transform.position.z)*0.5);
+             childScale = (1 / scaleavg) * (Math.Abs(stageObject.transform.position.z)*0.5);
         else
-             scaleava = (1 / scaleavg) * (Math.Abs(cameraObject.transform.position.z)*0.5);
-        stageChild.transform.localScale = new Vector3((float)scaleava, (float)scaleava, (float)scaleava);
+             childScale = (1 / scaleavg) * (Math.Abs(cameraObject.transform.position.z)*0.5);
+        stageChild.transform.localScale = new Vector3((float)childScale, (float)childScale, (float)childScale);
     }
 
 /// <summary>
@@ -1785,13 +1785,13 @@ public class LanraraManager : MonoBehaviour
            {
                string responseText = req.downloadHandler.text;
                DWMarker.Root root = JsonUtility.FromJson<DWMarker.Root>(responseText);
-               MarkerMetadata jstr = new MarkerMetadata();
+               MarkerMetadata markerMetadata = new MarkerMetadata();
             // markMeta is the same list object as _metadata. Clearing it empties the manager's
             // metadata, which is then rebuilt from the response.
-            jstr.markMeta = _metadata;
+            markerMetadata.markMeta = _metadata;
             
             //Reset the metadata
-            jstr.markMeta.Clear();
+            markerMetadata.markMeta.Clear();
             foreach (string markerImages in root.response.markers)
             {
                // The file name is the part after the last '/'. Example: ".../m/abc" gives "abc",
