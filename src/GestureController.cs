@@ -202,7 +202,7 @@ public class GestureController : MonoBehaviour
                     {
                         return;
                     }
-                    else if ((x_Rotate && !y_Rotate))
+                    else if (x_Rotate && !y_Rotate)
                     {
                         // The rotation is about world axes, so drag direction stays the same on
                         // screen whatever the model's current orientation.
@@ -213,7 +213,7 @@ public class GestureController : MonoBehaviour
                         // The y delta is negated so an upward drag tips the top of the model away.
                         gestureObject.transform.Rotate(Vector3.right, -touch.deltaPosition.y * rotateSpeed, Space.World);
                     }
-                    else if ((x_Rotate && y_Rotate))
+                    else if (x_Rotate && y_Rotate)
                     {
                         gestureObject.transform.Rotate(Vector3.up, touch.deltaPosition.x * rotateSpeed, Space.World);
                         gestureObject.transform.Rotate(Vector3.right, -touch.deltaPosition.y * rotateSpeed, Space.World);
@@ -225,7 +225,7 @@ public class GestureController : MonoBehaviour
                     {
                         return;
                     }
-                    else if ((x_Rotate && !y_Rotate))
+                    else if (x_Rotate && !y_Rotate)
                     {
                         gestureObject.transform.Rotate(Vector3.up, touch.deltaPosition.x * rotateSpeed, Space.World);
                     }
@@ -233,7 +233,7 @@ public class GestureController : MonoBehaviour
                     {
                         gestureObject.transform.Rotate(Vector3.right, -touch.deltaPosition.y * rotateSpeed, Space.World);
                     }
-                    else if ((x_Rotate && y_Rotate))
+                    else if (x_Rotate && y_Rotate)
                     {
                         gestureObject.transform.Rotate(Vector3.up, touch.deltaPosition.x * rotateSpeed, Space.World);
                         gestureObject.transform.Rotate(Vector3.right, -touch.deltaPosition.y * rotateSpeed, Space.World);

@@ -40,8 +40,6 @@ public class LanraraManager : MonoBehaviour
     private bool check = true;
     private bool isPeelAway = false;
     private bool peelAwayStarted = false;
-    private Quaternion result;
-    private Quaternion markerResult;
     private MarkerList markerList;
     private CustomData customData;
     private LoadingData loadingData;
@@ -625,7 +623,7 @@ public class LanraraManager : MonoBehaviour
         // startTime is static and counts seconds since it was last zeroed. ResetAR zeroes it and
         // sets timerStart, so tracking restarts after waitFor (0.5 s) of frames. Example: at 60
         // fps that is about 30 frames.
-        startTime += 1 * Time.deltaTime;
+        startTime += Time.deltaTime;
         if(timerStart && startTime >= waitFor)
         {
             StartARTracking();
@@ -701,8 +699,6 @@ public class LanraraManager : MonoBehaviour
                 // SetMeshvisibility shows the cursor again.
                 if (Input.touchCount > 0 && cursorRenderer.color == Color.white)
                 {
-                    Touch touch = Input.GetTouch(0);
-
                     cursorObject.SetActive(false);
                     planeObject.SetActive(false);
                     stageChild.SetActive(true);
@@ -853,38 +849,32 @@ public class LanraraManager : MonoBehaviour
             
              case "RotationQuaternion":
                 
-                // newStageObject refers to the same static stage object; it is not a copy.
-                var newStageObject = stageObject;
                 // Only the fields are overwritten below. Quaternion is a struct, so the new value
                 // must be assigned back to the transform before it takes effect.
-                var stageRotation = newStageObject.transform.rotation;
-                result.x = float.Parse(data.valueX);
-                result.y = float.Parse(data.valueY);
-                result.z = float.Parse(data.valueZ);
-                result.w = float.Parse(data.valueW);
-                stageRotation.x = result.x;
-                stageRotation.y = result.y;
-                stageRotation.z = result.z;
-                stageRotation.w = result.w;
-                newStageObject.transform.rotation = stageRotation;
+                var stageRotation = stageObject.transform.rotation;
+                stageRotation.x = float.Parse(data.valueX);
+                stageRotation.y = float.Parse(data.valueY);
+                stageRotation.z = float.Parse(data.valueZ);
+                stageRotation.w = float.Parse(data.valueW);
+                stageObject.transform.rotation = stageRotation;
                 // The quaternion from the page is applied, then tilted -90 degrees about x. This
                 // maps the page's frame onto this stage, which SDKSetup tilts +90 degrees for
                 // tap-and-place.
-                newStageObject.transform.Rotate(-90, 0, 0);
+                stageObject.transform.Rotate(-90, 0, 0);
                 // The yaw is sampled once, at the first pose after tracking starts. objEnabled is
                 // static and is reset by StartARTracking and ResetRotateZoom. Every later pose is
                 // counter-rotated by that same first yaw, so content keeps the heading it had when
                 // it first appeared.
                 if (!objEnabled)
                 {
-                    rotYValue = newStageObject.transform.eulerAngles.y;
+                    rotYValue = stageObject.transform.eulerAngles.y;
                     objEnabled = true;
 
                 }
                 if (rotYValue != 0)
                 {
 
-                    newStageObject.transform.Rotate(newStageObject.transform.rotation.x, -rotYValue, newStageObject.transform.rotation.z);
+                    stageObject.transform.Rotate(stageObject.transform.rotation.x, -rotYValue, stageObject.transform.rotation.z);
 
                 }
                 break; 
@@ -912,7 +902,7 @@ public class LanraraManager : MonoBehaviour
         static double ComputeYAngle(Quaternion q)
     {
         var sinPitch = 2 * (q.w * q.y - q.z * q.x);
-        if (Math.Abs(sinPitch) >= 1) return (Math.PI / 2 * Math.Sign(sinPitch));
+        if (Math.Abs(sinPitch) >= 1) return Math.PI / 2 * Math.Sign(sinPitch);
         return Math.Asin(sinPitch);
     }
 
@@ -942,8 +932,7 @@ public class LanraraManager : MonoBehaviour
 
         // Only the rotation part of this matrix is used. The translation cells m03, m13 and m23
         // are copied but never read.
-        Matrix4x4 matrix;
-        matrix = new Matrix4x4();
+        Matrix4x4 matrix = new Matrix4x4();
         matrix.m00 = data.m00;
         matrix.m01 = data.m01;
         matrix.m02 = data.m02;
@@ -963,14 +952,10 @@ public class LanraraManager : MonoBehaviour
         // x and y are negated while z and w are kept. This converts a rotation from the page's
         // handedness into Unity's left-handed frame. Example: a page rotation of (0.1, 0.2, 0.3,
         // 0.927) becomes (-0.1, -0.2, 0.3, 0.927).
-        markerResult.x = -matrix.rotation.x;
-        markerResult.y = -matrix.rotation.y;
-        markerResult.z = matrix.rotation.z;
-        markerResult.w = matrix.rotation.w;
-        newRotation.x = markerResult.x;
-        newRotation.y = markerResult.y;
-        newRotation.z = markerResult.z;
-        newRotation.w = markerResult.w;
+        newRotation.x = -matrix.rotation.x;
+        newRotation.y = -matrix.rotation.y;
+        newRotation.z = matrix.rotation.z;
+        newRotation.w = matrix.rotation.w;
         if (selectedTracking == "Marker Tracking")
         {
             if (data.transformObject != "webarCamera")
@@ -980,7 +965,6 @@ public class LanraraManager : MonoBehaviour
         }
         else if (selectedTracking == "Surface Tracking")
         {
-            var currentRot = cameraObject.transform.rotation;
             if (data.transformObject != "webarCamera")
             {
                 stageObject.transform.rotation = newRotation;
@@ -1037,8 +1021,7 @@ public class LanraraManager : MonoBehaviour
     {
         // Example: 90 degrees gives about 1.5708 radians. The result is computed in double, then
         // narrowed to float.
-        var degres = deg * Math.PI / 180.0;
-        return ((float)degres);
+        return (float)(deg * Math.PI / 180.0);
     }
     private double RadianToDeg(float radians)
     {
@@ -1536,8 +1519,7 @@ public class LanraraManager : MonoBehaviour
     {if (customData._isTapAndPlace)
         {
             MatrixCal mc = JsonUtility.FromJson<MatrixCal>(matrixToParse);
-            Matrix4x4 matrix;
-            matrix = new Matrix4x4();
+            Matrix4x4 matrix = new Matrix4x4();
             matrix.m00 = mc.m00;
             matrix.m01 = mc.m01;
             matrix.m02 = mc.m02;
@@ -1627,7 +1609,7 @@ public class LanraraManager : MonoBehaviour
                 {
                     if (readWrite)
                     {
-                        linesSpilted[i] = myValue.ToString();
+                        linesSpilted[i] = myValue;
                     }
                     else
                     {
@@ -1775,7 +1757,6 @@ public class LanraraManager : MonoBehaviour
        /// <returns></returns>
        IEnumerator onResponse(UnityWebRequest req)
        {
-        MarkerList myMarkerList = this.gameObject.GetComponent<MarkerList>();
         yield return req.SendWebRequest();
           if (req.result == UnityWebRequest.Result.ProtocolError || req.result == UnityWebRequest.Result.ConnectionError)
           {
@@ -2139,7 +2120,7 @@ public class LanraraManager : MonoBehaviour
         var linesSpilted = File.ReadAllLines(filePath);// Read all lines in a file and store them in string array
         // The default template path is relative to the project folder, so this works only with the
         // working directory at the project root, as in the editor.
-        string defaultLoadingJsonString = File.ReadAllText(@"Assets/webarSDK/Editor/LoadingScreenTemplates/DefaultLoadingScreen.json");
+        string defaultLoadingJsonString = File.ReadAllText(_loadingTemplateDataPath + "DefaultLoadingScreen.json");
         defaultLoadingData = JsonUtility.FromJson<LoadingScreenData>(defaultLoadingJsonString);
         foreach (var lineElement in linesSpilted)
         {
@@ -2482,7 +2463,7 @@ public class LanraraManager : MonoBehaviour
             {
                 if (readWrite)
                 {
-                    linesSpilted[j] = myValue.ToString();
+                    linesSpilted[j] = myValue;
                 }
                 else
                 {

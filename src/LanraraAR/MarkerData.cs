@@ -72,8 +72,7 @@ namespace LanraraAR
             if (File.Exists(FilePath))
             {
                 Texture2D SpriteTexture = LoadTexture(FilePath);
-                Sprite NewSprite = Sprite.Create(SpriteTexture, new Rect(0, 0, SpriteTexture.width, SpriteTexture.height), new Vector2(0.5f, 0.5f), PixelsPerUnit);
-                return NewSprite;
+                return Sprite.Create(SpriteTexture, new Rect(0, 0, SpriteTexture.width, SpriteTexture.height), new Vector2(0.5f, 0.5f), PixelsPerUnit);
             }
             return null;
         }
@@ -82,14 +81,12 @@ namespace LanraraAR
         {
             if (File.Exists(FilePath))
             {
-                Texture2D Tex2D;
-                byte[] FileData;
-                FileData = File.ReadAllBytes(FilePath);
+                byte[] FileData = File.ReadAllBytes(FilePath);
                 // The 2x2 size is a placeholder; LoadImage resizes the texture to the decoded
                 // image.
-                Tex2D = new Texture2D(2, 2);
+                Texture2D Tex2D = new Texture2D(2, 2);
                 Tex2D.LoadImage(FileData);
-                return (Tex2D);
+                return Tex2D;
             }
             return null;
         }

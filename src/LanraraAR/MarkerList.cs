@@ -30,7 +30,7 @@ namespace LanraraAR
         {
             foreach (Markers items in markerElements)
             {
-                if ((items.markerID == markId))
+                if (items.markerID == markId)
                 {
                     return items.markerObject;
                 }
