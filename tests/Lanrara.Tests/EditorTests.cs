@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
 
-/// <summary>E1 to E5: the editor's calls on the page template, loading screens and marker data.</summary>
+/// <summary>The editor's calls on the page template, loading screens and marker data.</summary>
 public class EditorTests : SceneTest
 {
     const string Sdk = "https://sdk.example/lanrara-webar-sdk.js", Template = "Assets/WEBGLTemplates/Lanrara/index.html";

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>R13: touch gestures turn and scale the found content.</summary>
+/// <summary>Touch gestures turn and scale the found content.</summary>
 public class GestureTests : SceneTest
 {
     static (Scene, Transform) FoundSurface()

@@ -2,7 +2,7 @@ using LanraraAR;
 using UnityEngine;
 using Xunit;
 
-/// <summary>R5, R6: marker tracking as the page drives it.</summary>
+/// <summary>Marker tracking as the page drives it.</summary>
 public class MarkerTests : SceneTest
 {
     const string A = "aaaaaaaa-0000-0000-0000-000000000001", B = "bbbbbbbb-0000-0000-0000-000000000002";

@@ -2,7 +2,7 @@ using LanraraAR;
 using UnityEngine;
 using Xunit;
 
-/// <summary>R1: LanraraManager.Start as the scene joins it.</summary>
+/// <summary>LanraraManager.Start as the scene joins it.</summary>
 public class StartupTests : SceneTest
 {
     [Fact]

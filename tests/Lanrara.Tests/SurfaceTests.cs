@@ -2,7 +2,7 @@ using LanraraAR;
 using UnityEngine;
 using Xunit;
 
-/// <summary>R7 to R9: surface tracking and tap and place as the page drives them.</summary>
+/// <summary>Surface tracking and tap and place as the page drives them.</summary>
 public class SurfaceTests : SceneTest
 {
     const string Found = "SendObjectStatusCommand {\"check\":\"true\"}", NotFound = "SendObjectStatusCommand {\"check\":\"false\"}";

@@ -4,7 +4,7 @@ using LanraraAR;
 using UnityEngine;
 using Xunit;
 
-/// <summary>R2 to R4, R10 to R12: the calls a user's script makes on WEBARSDK, and the page's replies.</summary>
+/// <summary>The calls a user's script makes on WEBARSDK, and the page's replies.</summary>
 public class TrackingTests : SceneTest
 {
     [Fact]
